@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class CheckInternet : MonoBehaviour
+{
+    float timer;
+
+    public bool InternetStatus = false;
+
+    public string GetHtmlFromUri(string resource)
+    {
+        string html = string.Empty;
+        HttpWebRequest req = (HttpWebRequest)WebRequest.Create(resource);
+        try
+        {
+            using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
+            {
+                bool isSuccess = (int)resp.StatusCode < 299 && (int)resp.StatusCode >= 200;
+                if (isSuccess)
+                {
+                    using (StreamReader reader = new StreamReader(resp.GetResponseStream()))
+                    {
+                        //We are limiting the array to 80 so we don't have
+                        //to parse the entire html document
+                        char[] cs = new char[80];
+                        reader.Read(cs, 0, cs.Length);
+                        foreach (char ch in cs)
+                        {
+                            html += ch;
+                        }
+                    }
+                }
+            }
+        }
+        catch
+        {
+            return "";
+        }
+        return html;
+    }
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+        timer -= Time.deltaTime;
+        if (timer < 0)
+        {
+            timer = 50;
+
+            string s = GetHtmlFromUri("http://google.com");
+            if (s == "")
+            {
+                InternetStatus = false;
+            }
+            else
+            {
+                if (!s.Contains("schema.org/WebPage"))
+                {
+                    InternetStatus = true;
+                }
+                else
+                {
+                    InternetStatus = true;
+                }
+            }
+        }
+    }
+}

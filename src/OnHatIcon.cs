@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class OnHatIcon : MonoBehaviour
+{
+    public Sprite icon;
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class OnOtherWeapon : MonoBehaviour
+{
+    public GameObject Hero;
+    void Start()
+    {
+        Hero = transform.parent.transform.parent.transform.parent.transform.parent.gameObject;
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (Hero.GetComponent<Controll>())
+        {
+            Hero.GetComponent<Controll>().CollisionDo(other.gameObject);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class removeRender : MonoBehaviour
+{
+    private void Awake()
+    {
+        GetComponent<MeshRenderer>().enabled = false;
+    }
+}
