@@ -11,6 +11,8 @@ public class CheckInternet : MonoBehaviour
 
     public bool InternetStatus = false;
 
+    public string address = "http://google.com";
+
     public string GetHtmlFromUri(string resource)
     {
         string html = string.Empty;
@@ -55,7 +57,7 @@ public class CheckInternet : MonoBehaviour
         {
             timer = 50;
 
-            string s = GetHtmlFromUri("http://google.com");
+            string s = GetHtmlFromUri(address);
             if (s == "")
             {
                 InternetStatus = false;
