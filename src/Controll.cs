@@ -8,6 +8,7 @@ public class Controll : MonoBehaviour {
     public GameObject botTarget;
     private float timerHoldTarget;
     private GameObject[] pivots;
+    private GameObject FindT;
     private GameObject[] weaponSkins;
     private int pivotCount;
     public float speed;
@@ -318,10 +319,9 @@ public class Controll : MonoBehaviour {
                   if(botTarget != null && Vector3.Distance(botTarget.transform.position, transform.position) < 1) {
                       timerHoldTarget = -1;
                   }
-                  GameObject FindT = null;
                   if(timerHoldTarget > 1.5f) {
-                      // Keeps the last object tagged "Enemy", i.e. a current hunter; the hold
-                      // timer is shortened so the bot reacts soon.
+                      // Keeps the last object tagged "Enemy", i.e. a current hunter, until the next
+                      // re-plan; the hold timer is shortened so the bot reacts soon.
                       foreach (GameObject findT in GameObject.FindGameObjectsWithTag("Enemy")) {
                           FindT = findT;
                           timerHoldTarget = Random.Range(0.5f, 1.2f);
@@ -359,6 +359,7 @@ public class Controll : MonoBehaviour {
                               timerHoldTarget = -1;
                           }
                       }
+                      FindT = null;
                       // Gives 0 or 1 from -1..1, so a hunting bot chases the nearest other player
                       // on about one re-plan in three.
                       attackRandom = Random.Range(-1, 2);

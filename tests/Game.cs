@@ -47,13 +47,15 @@ public abstract class Game
         Run("tap MenuManager ButtonPlay", "frames 2");
     }
 
-    /// <summary>Bots stand still: they run no frames but still take pushes and hits.</summary>
+    /// <summary>Bots stand still (speed 0) but still think, slide, take pushes and hits; then
+    /// 30 frames run, so that the first stuns are over.</summary>
     protected static void FreezeBots()
     {
         foreach (Controll bot in Bots)
         {
-            bot.enabled = false;
+            bot.speed = 0;
         }
+        Run("frames 30");
     }
 
     /// <summary>Puts the object beside the character and runs the frames.</summary>

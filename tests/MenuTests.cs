@@ -151,4 +151,14 @@ public class MenuTests : Game
         Assert.Equal(0, GameObject.Find("mainScreen").transform.localPosition.x);
         Assert.Equal(9999, GameObject.Find("hatScreen").transform.localPosition.x);
     }
+
+    [Fact]
+    public void ButtonsAnimate()
+    {
+        float play = GameObject.Find("b_Play").transform.localScale.x;
+        Run("frames 30");
+        Assert.NotEqual(play, GameObject.Find("b_Play").transform.localScale.x);
+        Assert.Null(GameObject.Find("b_unlockSkin").GetComponent<ButtonClickEffect>());
+        Assert.Equal(1, GameObject.Find("b_unlockSkin").transform.localScale.x);
+    }
 }
