@@ -99,7 +99,8 @@ public class GameManager : MonoBehaviour
     {
         if (InPlay() == 1)
         {
-            GameObject last = GameObject.FindGameObjectsWithTag("Player").Length == 1 ? GameObject.FindGameObjectsWithTag("Player")[0] : GameObject.FindGameObjectsWithTag("Enemy")[0];
+            GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+            GameObject last = players.Length == 1 ? players[0] : GameObject.FindGameObjectsWithTag("Enemy")[0];
             SetPlayerPlace(last, last.GetComponent<Controll>().Bot);
         }
     }

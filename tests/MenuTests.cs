@@ -133,7 +133,7 @@ public class MenuTests : Game
         Run("tap MenuManager ButtonBuyHats");
         Assert.Equal(9999, GameObject.Find("b_buyHats").transform.position.y);
         Assert.Equal(9999, GameObject.Find("b_unlockHat").transform.position.y);
-        Assert.DoesNotContain(GameObject.Find("hatScreen").GetComponentsInChildren<LockSkin>(), l => l.gameObject.activeSelf);
+        Assert.All(new[] { 1, 2, 3, 4 }, i => Assert.False(Scenes.Find("hatScreen/" + i + "/lock").activeSelf));
     }
 
     [Fact]
