@@ -212,7 +212,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
         public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
@@ -222,7 +221,6 @@ namespace UnityEngine
     public struct Quaternion
     {
         public Vector3 eulerAngles;
-        public static Quaternion identity => new Quaternion();
         public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
@@ -267,7 +265,6 @@ namespace UnityEngine
     {
         public static float deltaTime => 0.02f;
         public static float fixedDeltaTime => 0.02f;
-        public static float time { get; internal set; }
     }
 
     public static class Debug
@@ -295,7 +292,7 @@ namespace UnityEngine
     }
 
     public enum SystemLanguage { English, Russian, Arabic, French, Vietnamese, Portuguese, ChineseSimplified }
-    public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer, WindowsPlayer }
+    public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer }
 
     public static class Application
     {
@@ -381,7 +378,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
     }
 
     public struct LayerMask
@@ -458,7 +454,6 @@ namespace UnityEngine
             levelToLoad = null;
             Input.held = Input.wasHeld = false;
             Input.axes.Clear();
-            Time.time = 0;
         }
 
         /// <summary>Objects made between BeginScene and EndScene wake together at its end.</summary>
@@ -508,7 +503,6 @@ namespace UnityEngine
             Call("LateUpdate");
             EndOfFrame();
             Input.wasHeld = Input.held;
-            Time.time += Time.deltaTime;
         }
         public static void Frames(int n)
         {
