@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -29,8 +30,8 @@ public class CheckInternet : MonoBehaviour
                         //We are limiting the array to 80 so we don't have
                         //to parse the entire html document
                         char[] cs = new char[80];
-                        reader.Read(cs, 0, cs.Length);
-                        foreach (char ch in cs)
+                        int count = reader.Read(cs, 0, cs.Length);
+                        foreach (char ch in cs.Take(count))
                         {
                             html += ch;
                         }
@@ -50,14 +51,14 @@ public class CheckInternet : MonoBehaviour
 
     }
 
-    void Update()
+    async void Update()
     {
         timer -= Time.deltaTime;
         if (timer < 0)
         {
             timer = 50;
 
-            string s = GetHtmlFromUri(address);
+            string s = await Task.Run(() => GetHtmlFromUri(address));
             if (s == "")
             {
                 InternetStatus = false;
@@ -66,7 +67,7 @@ public class CheckInternet : MonoBehaviour
             {
                 if (!s.Contains("schema.org/WebPage"))
                 {
-                    InternetStatus = true;
+                    InternetStatus = false;
                 }
                 else
                 {

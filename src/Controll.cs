@@ -235,6 +235,7 @@ public class Controll : MonoBehaviour {
                     Destroy(weaponSkin);
                 }
                 killCountRowCur = 0;
+                attackType = 0;
                 if (Bot == false) {
                     downCircle.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1f);
                 }
@@ -595,6 +596,9 @@ public class Controll : MonoBehaviour {
             if (other.name == "Jetpack") {
                 Destroy(other.gameObject);
                 iJetpack = 8;
+                if (jetpackDressed != null) {
+                    Destroy(jetpackDressed);
+                }
                 GameObject box_hat = weapon.transform.parent.gameObject;
                 jetpackDressed = Instantiate(jetpackPlayer, box_hat.transform.position, jetpackPlayer.transform.rotation);
                 jetpackDressed.transform.parent = box_hat.transform;

@@ -182,6 +182,7 @@ public class Menu : MonoBehaviour
         {
             GameObject.Find("level_lock").GetComponent<SpriteRenderer>().enabled = true;
             GameObject.Find("t_stage").GetComponent<Text>().text = "LOCKED";
+            GameObject.Find("b_Play").transform.localPosition = new Vector3(9999, 0, 0);
             GameObject.Find("t_description").GetComponent<Text>().text = "PLAY MORE GAMES TO UNLOCK";
         }
         else
@@ -259,9 +260,6 @@ public class Menu : MonoBehaviour
 
         if (PlayerPrefs.GetInt("Gold") >= 600)
         {
-            PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") - 600);
-            RefreshGold();
-
             GameObject[] SKins = GameObject.Find("GameManager").GetComponent<GameManager>().Skins;
 
             for (int i = 1; i < 100; i++)
@@ -270,6 +268,8 @@ public class Menu : MonoBehaviour
                 if (PlayerPrefs.GetInt("Skin" + num) == 0)
                 {
                     i = 200;
+                    PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") - 600);
+                    RefreshGold();
 
                     PlayerPrefs.SetInt("Skin" + num, 1);
                     MetricaSkinUnlock("hero", num, 1);
@@ -360,9 +360,6 @@ public class Menu : MonoBehaviour
 
         if (PlayerPrefs.GetInt("Gold") >= 1200)
         {
-            PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") - 1200);
-            RefreshGold();
-
             GameObject[] SKins = GameObject.Find("GameManager").GetComponent<GameManager>().Hats;
 
             for (int i = 1; i < 100; i++)
@@ -371,6 +368,8 @@ public class Menu : MonoBehaviour
                 if (PlayerPrefs.GetInt("Hat" + num) == 0)
                 {
                     i = 200;
+                    PlayerPrefs.SetInt("Gold", PlayerPrefs.GetInt("Gold") - 1200);
+                    RefreshGold();
 
                     PlayerPrefs.SetInt("Hat" + num, 1);
                     MetricaSkinUnlock("hat", num, 1);

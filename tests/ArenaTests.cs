@@ -54,6 +54,12 @@ public class ArenaTests : Game
         bot.GetComponent<Rigidbody>().velocity = Vector3.zero;
         bot.TakePush(Player.gameObject);
         Assert.Equal(0, bot.GetComponent<Rigidbody>().velocity.x);
+
+        // A slide still pushes once a gun hunt is over.
+        Touch(Item("Shotgun"), Player);
+        Run("frames 450", "stick 1 0", "frames 5", "release", "frames 1");
+        Touch(Bots[1].gameObject, Player, 0.8f);
+        Assert.True(Bots[1].skin().GetBool("Stun"));
     }
 
     [Fact]

@@ -117,34 +117,52 @@ public class DeviceTests : Game
         Assert.Equal("开始", Text("t_play"));
     }
 
-    [Fact]
-    public async Task Job12_InternetCheckAgainstThisMachine()
+    /// <summary>The check answers in the background: waits until the status is the one hoped for.</summary>
+    static async Task<bool> Status(CheckInternet check, bool hoped)
     {
-        CheckInternet check = new GameObject("check").AddComponent<CheckInternet>();
-        check.address = "http://127.0.0.1:5081/";
-        using (var server = new HttpListener())
+        for (int i = 0; i < 100 && check.InternetStatus != hoped; i++)
         {
-            server.Prefixes.Add(check.address);
-            server.Start();
-            Task answer = server.GetContextAsync().ContinueWith(t =>
-            {
-                using (var writer = new StreamWriter(t.Result.Response.OutputStream))
-                {
-                    writer.Write("<html><head><title>here</title></head></html>");
-                }
-            });
-            UnityHost.Frame();
-            await answer;
+            await Task.Delay(50);
         }
-        Assert.True(check.InternetStatus);
+        return check.InternetStatus;
     }
 
     [Fact]
-    public void InternetCheckWithNoServerAnswering()
+    public async Task Job12_InternetCheckAgainstThisMachine()
+    {
+        using (var server = new HttpListener())
+        {
+            server.Prefixes.Add("http://127.0.0.1:5081/");
+            server.Start();
+            foreach (string page in new[] { "<html itemscope itemtype=\"http://schema.org/WebPage\"><title>here</title></html>", "<html><head><title>Sign in to this network</title></head></html>" })
+            {
+                CheckInternet check = new GameObject("check").AddComponent<CheckInternet>();
+                check.address = "http://127.0.0.1:5081/";
+                bool online = page.Contains("schema.org/WebPage");
+                // The answer comes only once the game's frame is over: the check must not hold it.
+                var frameOver = new TaskCompletionSource<bool>();
+                Task answer = server.GetContextAsync().ContinueWith(t =>
+                {
+                    using (var writer = new StreamWriter(t.Result.Response.OutputStream))
+                    {
+                        writer.Write(frameOver.Task.Wait(2000) ? page : "");
+                    }
+                });
+                check.InternetStatus = !online;
+                UnityHost.Frame();
+                frameOver.SetResult(true);
+                await answer;
+                Assert.Equal(online, await Status(check, online));
+            }
+        }
+    }
+
+    [Fact]
+    public async Task InternetCheckWithNoServerAnswering()
     {
         CheckInternet check = GameObject.Find("CheckInternet").GetComponent<CheckInternet>();
         check.InternetStatus = true;
         UnityHost.Frames(2500);
-        Assert.False(check.InternetStatus);
+        Assert.False(await Status(check, false));
     }
 }
