@@ -12,14 +12,14 @@ namespace IAP
         bool startBuy;
 
 
-        public const string pgold2000 = "buyallskins";
-        public const string pgold5000 = "buyallhats";
-        public const string pgold15000 = "coins200k";
+        public const string pBuyAllSkins = "buyallskins";
+        public const string pBuyAllHats = "buyallhats";
+        public const string pCoins200k = "coins200k";
 
-        public const string pgem20 = "gem120";
-        public const string pgem50 = "gem500";
-        public const string pgem500 = "gem1500";
-        public const string pgem5000 = "gem5000";
+        public const string pGem120 = "gem120";
+        public const string pGem500 = "gem500";
+        public const string pGem1500 = "gem1500";
+        public const string pGem5000 = "gem5000";
 
         public const string pNoAds = "gp_no_ads";
 
@@ -50,14 +50,14 @@ namespace IAP
             }
             var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
             
-            builder.AddProduct(pgold2000, ProductType.NonConsumable, new IDs{{ pgold2000, "AppleAppStore" },{ pgold2000, "GooglePlay" },});
-            builder.AddProduct(pgold5000, ProductType.NonConsumable, new IDs{{ pgold5000, "AppleAppStore" },{ pgold5000, "GooglePlay" },});
-            builder.AddProduct(pgold15000, ProductType.NonConsumable, new IDs{{ pgold15000, "AppleAppStore" },{ pgold15000, "GooglePlay" },});
+            builder.AddProduct(pBuyAllSkins, ProductType.NonConsumable, new IDs{{ pBuyAllSkins, "AppleAppStore" },{ pBuyAllSkins, "GooglePlay" },});
+            builder.AddProduct(pBuyAllHats, ProductType.NonConsumable, new IDs{{ pBuyAllHats, "AppleAppStore" },{ pBuyAllHats, "GooglePlay" },});
+            builder.AddProduct(pCoins200k, ProductType.NonConsumable, new IDs{{ pCoins200k, "AppleAppStore" },{ pCoins200k, "GooglePlay" },});
 
-            builder.AddProduct(pgem20, ProductType.NonConsumable, new IDs{{ pgem20, "AppleAppStore" },{ pgem20, "GooglePlay" },});
-            builder.AddProduct(pgem50, ProductType.NonConsumable, new IDs{{ pgem50, "AppleAppStore" },{ pgem50, "GooglePlay" },});
-            builder.AddProduct(pgem500, ProductType.NonConsumable, new IDs{{ pgem500, "AppleAppStore" },{ pgem500, "GooglePlay" },});
-            builder.AddProduct(pgem5000, ProductType.NonConsumable, new IDs{{ pgem5000, "AppleAppStore" },{ pgem5000, "GooglePlay" },});
+            builder.AddProduct(pGem120, ProductType.NonConsumable, new IDs{{ pGem120, "AppleAppStore" },{ pGem120, "GooglePlay" },});
+            builder.AddProduct(pGem500, ProductType.NonConsumable, new IDs{{ pGem500, "AppleAppStore" },{ pGem500, "GooglePlay" },});
+            builder.AddProduct(pGem1500, ProductType.NonConsumable, new IDs{{ pGem1500, "AppleAppStore" },{ pGem1500, "GooglePlay" },});
+            builder.AddProduct(pGem5000, ProductType.NonConsumable, new IDs{{ pGem5000, "AppleAppStore" },{ pGem5000, "GooglePlay" },});
 
             builder.AddProduct(pNoAds, ProductType.NonConsumable, new IDs{{ pNoAds, "AppleAppStore" },{ pNoAds, "GooglePlay" },});
 
@@ -141,7 +141,7 @@ namespace IAP
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
 
-            if (String.Equals(args.purchasedProduct.definition.id, pgold2000, StringComparison.Ordinal))
+            if (String.Equals(args.purchasedProduct.definition.id, pBuyAllSkins, StringComparison.Ordinal))
             {
                 GameObject.Find("MenuManager").GetComponent<Menu>().UnlockAllSkins();
 
@@ -150,7 +150,7 @@ namespace IAP
                 PlayerPrefs.SetInt("buyskins", 1);
             }
 
-            else if (String.Equals(args.purchasedProduct.definition.id, pgold5000, StringComparison.Ordinal))
+            else if (String.Equals(args.purchasedProduct.definition.id, pBuyAllHats, StringComparison.Ordinal))
             {
                 GameObject.Find("MenuManager").GetComponent<Menu>().UnlockAllHats();
 
@@ -159,24 +159,24 @@ namespace IAP
                 PlayerPrefs.SetInt("buyhats", 1);
             }
 
-            else if (String.Equals(args.purchasedProduct.definition.id, pgold15000, StringComparison.Ordinal))
+            else if (String.Equals(args.purchasedProduct.definition.id, pCoins200k, StringComparison.Ordinal))
             {
                 
             }
                 
-            else if (String.Equals(args.purchasedProduct.definition.id, pgem20, StringComparison.Ordinal))
+            else if (String.Equals(args.purchasedProduct.definition.id, pGem120, StringComparison.Ordinal))
             {
 
             }
-            else if (String.Equals(args.purchasedProduct.definition.id, pgem50, StringComparison.Ordinal))
+            else if (String.Equals(args.purchasedProduct.definition.id, pGem500, StringComparison.Ordinal))
             {
 
             }
-            else if (String.Equals(args.purchasedProduct.definition.id, pgem500, StringComparison.Ordinal))
+            else if (String.Equals(args.purchasedProduct.definition.id, pGem1500, StringComparison.Ordinal))
             {
 
             }
-            else if (String.Equals(args.purchasedProduct.definition.id, pgem5000, StringComparison.Ordinal))
+            else if (String.Equals(args.purchasedProduct.definition.id, pGem5000, StringComparison.Ordinal))
             {
 
             }
