@@ -8,7 +8,7 @@ public class Controll : MonoBehaviour {
     public GameObject botTarget;
     private float timerHoldTarget;
     private GameObject[] pivots;
-    private GameObject FindT;
+    private GameObject seenHunter;
     private GameObject[] weaponSkins;
     private int pivotCount;
     public float speed;
@@ -151,23 +151,23 @@ public class Controll : MonoBehaviour {
         animator = skin.GetComponent<Animator>();
         // Update and FixedUpdate do not run until something enables this component again.
         this.enabled = false;
-        GameObject[] HatSKin = GameObject.Find("GameManager").GetComponent<GameManager>().Hats;
+        GameObject[] hats = GameObject.Find("GameManager").GetComponent<GameManager>().Hats;
         GameObject box_hat = weapon.transform.parent.gameObject;
-        GameObject chc = this.gameObject;
+        GameObject hat = this.gameObject;
         if(Bot == true) {
             // Negative rolls become 0, so hat 0 is more likely: with 5 hats it gets 11 of 15
             // outcomes.
-            int rn = Random.Range(-10, HatSKin.Length);
-            if(rn < 0){
-                rn = 0;
+            int hatIndex = Random.Range(-10, hats.Length);
+            if(hatIndex < 0){
+                hatIndex = 0;
             }
-            chc = Instantiate(HatSKin[rn], box_hat.transform.position, box_hat.transform.rotation);
+            hat = Instantiate(hats[hatIndex], box_hat.transform.position, box_hat.transform.rotation);
         }
         if(Bot == false) {
-            chc = Instantiate(HatSKin[PlayerPrefs.GetInt("CurHat")], box_hat.transform.position, box_hat.transform.rotation);
+            hat = Instantiate(hats[PlayerPrefs.GetInt("CurHat")], box_hat.transform.position, box_hat.transform.rotation);
         }
-        chc.transform.parent = box_hat.transform;
-        chc.transform.localPosition = Vector3.zero;
+        hat.transform.parent = box_hat.transform;
+        hat.transform.localPosition = Vector3.zero;
     }
     /// <summary>
     /// Runs every physics step: advances all power-up and attack timers, expires effects, toggles
@@ -177,8 +177,8 @@ public class Controll : MonoBehaviour {
         float deltaTime = Time.deltaTime;
         ad_temp += deltaTime;
         am_temp -= deltaTime;
-        iAttack -= (deltaTime);
-        iSpeed -= (deltaTime);
+        iAttack -= deltaTime;
+        iSpeed -= deltaTime;
         iJetpack -= deltaTime;
         iShield -= deltaTime;
         // -9999 marks a view bonus whose reset has already been applied, so the timer stops
@@ -323,18 +323,18 @@ public class Controll : MonoBehaviour {
                   if(timerHoldTarget > 1.5f) {
                       // Keeps the last object tagged "Enemy", i.e. a current hunter, until the next
                       // re-plan; the hold timer is shortened so the bot reacts soon.
-                      foreach (GameObject findT in GameObject.FindGameObjectsWithTag("Enemy")) {
-                          FindT = findT;
+                      foreach (GameObject hunter in GameObject.FindGameObjectsWithTag("Enemy")) {
+                          seenHunter = hunter;
                           timerHoldTarget = Random.Range(0.5f, 1.2f);
                       }
                   }
                   //Find Item
-                  if(FindT == null && timerRaycast < 0) {
+                  if(seenHunter == null && timerRaycast < 0) {
                       // Items within 5.5 units override the current target, checked only on
                       // raycast ticks.
-                      foreach (GameObject findT in GameObject.FindGameObjectsWithTag("Item")) {
-                          if(Vector3.Distance(findT.transform.position, transform.position) < 5.5f) {
-                              botTarget = findT;
+                      foreach (GameObject item in GameObject.FindGameObjectsWithTag("Item")) {
+                          if(Vector3.Distance(item.transform.position, transform.position) < 5.5f) {
+                              botTarget = item;
                           }
                       }
                   }
@@ -347,30 +347,30 @@ public class Controll : MonoBehaviour {
                       if(iAttack > 0) {
                           timerHoldTarget = Random.Range(.5f, 2);
                       }
-                      else if(FindT != null && Vector3.Distance(FindT.transform.position, transform.position) < 7.5f) {
+                      else if(seenHunter != null && Vector3.Distance(seenHunter.transform.position, transform.position) < 7.5f) {
                           // invers -1 reverses movement, so moving "towards" the hunter becomes
                           // running away from it.
                           invers = -1;
                           // Fleeing is only allowed inside the central 22 x 22 area; outside it
                           // the bot re-plans next frame instead.
                           if(transform.position.x > -11 && transform.position.x < 11 && transform.position.z > -11 && transform.position.z < 11) {
-                              botTarget = FindT;
+                              botTarget = seenHunter;
                           }
                           else {
                               timerHoldTarget = -1;
                           }
                       }
-                      FindT = null;
+                      seenHunter = null;
                       // Gives 0 or 1 from -1..1, so a hunting bot chases the nearest other player
                       // on about one re-plan in three.
                       attackRandom = Random.Range(-1, 2);
                       if(iAttack > 0 && attackRandom > 0) {
-                          float DistanceT = 9999;
-                          foreach (GameObject findT in GameObject.FindGameObjectsWithTag("Player")) {
-                              if(Vector3.Distance(findT.transform.position, transform.position) < DistanceT) {
-                                  if(findT != this.gameObject) {
-                                      DistanceT = Vector3.Distance(findT.transform.position, transform.position);
-                                      botTarget = findT;
+                          float nearestDistance = 9999;
+                          foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player")) {
+                              if(Vector3.Distance(player.transform.position, transform.position) < nearestDistance) {
+                                  if(player != this.gameObject) {
+                                      nearestDistance = Vector3.Distance(player.transform.position, transform.position);
+                                      botTarget = player;
                                   }
                               }
                           }
@@ -435,22 +435,21 @@ public class Controll : MonoBehaviour {
         float moveX = move.x;
         float moveY = move.y;
         // Only used when |moveX| > 1, so a zero moveX never reaches the multiplication.
-        float formul = 1 / moveX;
+        float factor = 1 / moveX;
         if (moveX > 1 || moveX < -1) {
-            moveX *= Mathf.Abs(formul);
-            moveY *= Mathf.Abs(formul);
+            moveX *= Mathf.Abs(factor);
+            moveY *= Mathf.Abs(factor);
         }
         if (moveY > 1 || moveY < -1) {
-            formul = 1 / moveY;
-            moveX *= Mathf.Abs(formul);
-            moveY *= Mathf.Abs(formul);
+            factor = 1 / moveY;
+            moveX *= Mathf.Abs(factor);
+            moveY *= Mathf.Abs(factor);
         }
         move = new Vector2(moveX, moveY);
         // Vertical velocity is kept so gravity still applies.
         rb.velocity = new Vector3(move.x * speed * Time.fixedDeltaTime * 10 * speedBonus * invers, rb.velocity.y, move.y * speed * Time.fixedDeltaTime * 10 * speedBonus * invers);
-        // 57.295775 converts radians to degrees; invers turns a fleeing bot to face away from its
-        // target.
-        float angleY = Mathf.Atan2(move.x * invers, move.y * invers) * 57.295775f;
+        // invers turns a fleeing bot to face away from its target.
+        float angleY = Mathf.Atan2(move.x * invers, move.y * invers) * Mathf.Rad2Deg;
         float curangleY = Mathf.LerpAngle(transform.eulerAngles.y, angleY, Time.fixedDeltaTime * 10);
         transform.eulerAngles = new Vector3(0, curangleY, 0);
     }
@@ -482,9 +481,9 @@ public class Controll : MonoBehaviour {
                 iAttackMax = iAttack;
                 if (!Bot){
                     GameObject.Find("s_getSword").GetComponent<AudioSource>().Play();
-                    GameObject txt1 = GameObject.Find("t_itemUp");
-                    txt1.GetComponent<Text>().text = "现在你是敌人";
-                    txt1.transform.parent.gameObject.AddComponent<textInfo>();
+                    GameObject itemUpText = GameObject.Find("t_itemUp");
+                    itemUpText.GetComponent<Text>().text = "现在你是敌人";
+                    itemUpText.transform.parent.gameObject.AddComponent<textInfo>();
                 }
             }
             // Gun weapons replace the knife with a separate model; attackType indexes both
@@ -507,9 +506,9 @@ public class Controll : MonoBehaviour {
                 gameObject.tag = "Enemy";
                 iAttackMax = iAttack;
                 if (!Bot) {
-                    GameObject txt2 = GameObject.Find("t_itemUp");
-                    txt2.GetComponent<Text>().text = "现在你是敌人";
-                    txt2.transform.parent.gameObject.AddComponent<textInfo>();
+                    GameObject itemUpText = GameObject.Find("t_itemUp");
+                    itemUpText.GetComponent<Text>().text = "现在你是敌人";
+                    itemUpText.transform.parent.gameObject.AddComponent<textInfo>();
                 }
             }
             if (other.name == "Flamegun") {
@@ -530,9 +529,9 @@ public class Controll : MonoBehaviour {
                 gameObject.tag = "Enemy";
                 iAttackMax = iAttack;
                 if (!Bot) {
-                    GameObject txt2 = GameObject.Find("t_itemUp");
-                    txt2.GetComponent<Text>().text = "现在你是敌人";
-                    txt2.transform.parent.gameObject.AddComponent<textInfo>();
+                    GameObject itemUpText = GameObject.Find("t_itemUp");
+                    itemUpText.GetComponent<Text>().text = "现在你是敌人";
+                    itemUpText.transform.parent.gameObject.AddComponent<textInfo>();
                 }
             }
             if (other.name == "Sawchain") {
@@ -553,9 +552,9 @@ public class Controll : MonoBehaviour {
                 gameObject.tag = "Enemy";
                 iAttackMax = iAttack;
                 if (!Bot) {
-                    GameObject txt2 = GameObject.Find("t_itemUp");
-                    txt2.GetComponent<Text>().text = "现在你是敌人";
-                    txt2.transform.parent.gameObject.AddComponent<textInfo>();
+                    GameObject itemUpText = GameObject.Find("t_itemUp");
+                    itemUpText.GetComponent<Text>().text = "现在你是敌人";
+                    itemUpText.transform.parent.gameObject.AddComponent<textInfo>();
                 }
             }
             if (other.name == "Speed") {
@@ -565,9 +564,9 @@ public class Controll : MonoBehaviour {
                 effectSpeed.active = true;
                 if (!Bot) {
                     GameObject.Find("s_speedUp").GetComponent<AudioSource>().Play();
-                    GameObject txt2 = GameObject.Find("t_itemUp");
-                    txt2.GetComponent<Text>().text = "速度提升";
-                    txt2.transform.parent.gameObject.AddComponent<textInfo>();
+                    GameObject itemUpText = GameObject.Find("t_itemUp");
+                    itemUpText.GetComponent<Text>().text = "速度提升";
+                    itemUpText.transform.parent.gameObject.AddComponent<textInfo>();
                 }
             }
             if (other.name == "Cam") {
@@ -576,9 +575,9 @@ public class Controll : MonoBehaviour {
                 if (!Bot) {
                     GameObject.Find("s_iOther").GetComponent<AudioSource>().Play();
                     Camera.main.GetComponent<CameraMovement>().SetFieldView(new Vector2(18f, 1));
-                    GameObject txt3 = GameObject.Find("t_itemUp");
-                    txt3.GetComponent<Text>().text = "增加视野";
-                    txt3.transform.parent.gameObject.AddComponent<textInfo>();
+                    GameObject itemUpText = GameObject.Find("t_itemUp");
+                    itemUpText.GetComponent<Text>().text = "增加视野";
+                    itemUpText.transform.parent.gameObject.AddComponent<textInfo>();
                 }
             }
             if (other.name == "Shield") {
@@ -588,9 +587,9 @@ public class Controll : MonoBehaviour {
                 shieldEffect.active = true;
                 if (!Bot) {
                     GameObject.Find("s_iShield").GetComponent<AudioSource>().Play();
-                    GameObject txt2 = GameObject.Find("t_itemUp");
-                    txt2.GetComponent<Text>().text = "无敌";
-                    txt2.transform.parent.gameObject.AddComponent<textInfo>();
+                    GameObject itemUpText = GameObject.Find("t_itemUp");
+                    itemUpText.GetComponent<Text>().text = "无敌";
+                    itemUpText.transform.parent.gameObject.AddComponent<textInfo>();
                 }
             }
             if (other.name == "Jetpack") {
@@ -608,9 +607,9 @@ public class Controll : MonoBehaviour {
                 slashBonus = 2f;
                 if (!Bot){
                     GameObject.Find("s_iOther").GetComponent<AudioSource>().Play();
-                    GameObject txt2 = GameObject.Find("t_itemUp");
-                    txt2.GetComponent<Text>().text = "提升冲撞";
-                    txt2.transform.parent.gameObject.AddComponent<textInfo>();
+                    GameObject itemUpText = GameObject.Find("t_itemUp");
+                    itemUpText.GetComponent<Text>().text = "提升冲撞";
+                    itemUpText.transform.parent.gameObject.AddComponent<textInfo>();
                 }
             }
 
@@ -642,10 +641,10 @@ public class Controll : MonoBehaviour {
             }
             GameObject.Find("s_kill").GetComponent<AudioSource>().Play();
             if (!Bot){
-                GameObject gObj = GameObject.Find("t_doubleKill");
-                gObj.GetComponent<Text>().text = "x" + killCountRowCur + " 击败";
-                if(gObj.GetComponent<ScaleZfromZeroUI>() == null) {
-                    gObj.AddComponent<ScaleZfromZeroUI>();
+                GameObject doubleKillText = GameObject.Find("t_doubleKill");
+                doubleKillText.GetComponent<Text>().text = "x" + killCountRowCur + " 击败";
+                if(doubleKillText.GetComponent<ScaleZfromZeroUI>() == null) {
+                    doubleKillText.AddComponent<ScaleZfromZeroUI>();
                 }
             }
             // The victim is processed before effects so its tag and colliders are gone before
