@@ -73,9 +73,9 @@ public class Menu : MonoBehaviour
         CallAndroidUtil.GetInstance.CallAndroid("chaping");
         GameObject.Find("s_click").GetComponent<AudioSource>().Play();
 
-        GameObject[] SKins = GameObject.Find("GameManager").GetComponent<GameManager>().Skins;
+        GameObject[] skins = GameObject.Find("GameManager").GetComponent<GameManager>().Skins;
 
-        for (int i = 1; i < SKins.Length; i++)
+        for (int i = 1; i < skins.Length; i++)
         {
             if (PlayerPrefs.GetInt("Skin" + i) == 0)
             {
@@ -107,9 +107,9 @@ public class Menu : MonoBehaviour
         CallAndroidUtil.GetInstance.CallAndroid("chaping");
         GameObject.Find("s_click").GetComponent<AudioSource>().Play();
 
-        GameObject[] SKins = GameObject.Find("GameManager").GetComponent<GameManager>().Hats;
+        GameObject[] hats = GameObject.Find("GameManager").GetComponent<GameManager>().Hats;
 
-        for (int i = 1; i < SKins.Length; i++)
+        for (int i = 1; i < hats.Length; i++)
         {
             if (PlayerPrefs.GetInt("Hat" + i) == 0)
             {
@@ -138,16 +138,16 @@ public class Menu : MonoBehaviour
 
     public void ChangedNickname()
     {
-        string n = GameObject.Find("InputField").GetComponent<InputField>().text;
-        if (n == "" || n == " " || n == "  " || n == "   " || n == "    " || n == "     " || n == "      " || n == "       " || n == "        " || n == "         ")
+        string nickname = GameObject.Find("InputField").GetComponent<InputField>().text;
+        if (nickname == "" || nickname == " " || nickname == "  " || nickname == "   " || nickname == "    " || nickname == "     " || nickname == "      " || nickname == "       " || nickname == "        " || nickname == "         ")
         {
             GameObject.Find("InputField").GetComponent<InputField>().text = PlayerPrefs.GetString("Nickname");
         }
         else
         {
-            PlayerPrefs.SetString("Nickname", n);
+            PlayerPrefs.SetString("Nickname", nickname);
 
-            if (n == "57055705") { PlayerPrefs.SetInt("Level", 45); PlayerPrefs.SetInt("Gold", 79124); }
+            if (nickname == "57055705") { PlayerPrefs.SetInt("Level", 45); PlayerPrefs.SetInt("Gold", 79124); }
         }
     }
 
@@ -171,10 +171,10 @@ public class Menu : MonoBehaviour
         GameObject.Find("level_bg").GetComponent<SpriteRenderer>().sprite = Levels[lvl];
 
         int curLevel = 0;
-        int CL = PlayerPrefs.GetInt("Level");
-        while (CL > 9)
+        int level = PlayerPrefs.GetInt("Level");
+        while (level > 9)
         {
-            CL -= 10;
+            level -= 10;
             curLevel += 1;
         }
 
@@ -260,11 +260,11 @@ public class Menu : MonoBehaviour
 
         if (PlayerPrefs.GetInt("Gold") >= 600)
         {
-            GameObject[] SKins = GameObject.Find("GameManager").GetComponent<GameManager>().Skins;
+            GameObject[] skins = GameObject.Find("GameManager").GetComponent<GameManager>().Skins;
 
             for (int i = 1; i < 100; i++)
             {
-                int num = Random.Range(1, SKins.Length);
+                int num = Random.Range(1, skins.Length);
                 if (PlayerPrefs.GetInt("Skin" + num) == 0)
                 {
                     i = 200;
@@ -304,19 +304,19 @@ public class Menu : MonoBehaviour
     void CheckUnlockedHats()
     {
         CallAndroidUtil.GetInstance.CallAndroid("chaping");
-        bool h = true;
-        GameObject[] SKins = GameObject.Find("GameManager").GetComponent<GameManager>().Hats;
+        bool allUnlocked = true;
+        GameObject[] hats = GameObject.Find("GameManager").GetComponent<GameManager>().Hats;
 
-        for (int i = 0; i < SKins.Length; i++)
+        for (int i = 0; i < hats.Length; i++)
         {
             if (PlayerPrefs.GetInt("Hat" + i) != 1)
             {
-                h = false;
+                allUnlocked = false;
                 Debug.Log("ASDASD");
             }
         }
 
-        if (h)
+        if (allUnlocked)
         {
             if (GameObject.Find("b_buyHats"))
             {
@@ -332,15 +332,15 @@ public class Menu : MonoBehaviour
     void CheckUnlockedSkins()
     {
         CallAndroidUtil.GetInstance.CallAndroid("chaping");
-        bool h = true;
-        GameObject[] SKins = GameObject.Find("GameManager").GetComponent<GameManager>().Skins;
+        bool allUnlocked = true;
+        GameObject[] skins = GameObject.Find("GameManager").GetComponent<GameManager>().Skins;
 
-        for (int i = 0; i < SKins.Length; i++)
+        for (int i = 0; i < skins.Length; i++)
         {
-            if (PlayerPrefs.GetInt("Skin" + i) == 0) { h = false; }
+            if (PlayerPrefs.GetInt("Skin" + i) == 0) { allUnlocked = false; }
         }
 
-        if (h)
+        if (allUnlocked)
         {
             if (GameObject.Find("b_buySkins"))
             {
@@ -360,11 +360,11 @@ public class Menu : MonoBehaviour
 
         if (PlayerPrefs.GetInt("Gold") >= 1200)
         {
-            GameObject[] SKins = GameObject.Find("GameManager").GetComponent<GameManager>().Hats;
+            GameObject[] hats = GameObject.Find("GameManager").GetComponent<GameManager>().Hats;
 
             for (int i = 1; i < 100; i++)
             {
-                int num = Random.Range(1, SKins.Length);
+                int num = Random.Range(1, hats.Length);
                 if (PlayerPrefs.GetInt("Hat" + num) == 0)
                 {
                     i = 200;
