@@ -5,7 +5,7 @@ public class OnOtherWeapon : MonoBehaviour
     public GameObject Hero;
     void Start()
     {
-        Hero = transform.parent.transform.parent.transform.parent.transform.parent.gameObject;
+        Hero = transform.parent.parent.parent.parent.gameObject;
     }
 
     void OnTriggerEnter(Collider other)

@@ -5,8 +5,8 @@ public class RefreshKiller : MonoBehaviour {
 
     private void Awake()
     {
-        hero = transform.parent.transform.parent.transform.gameObject;
-        par = transform.parent.transform.gameObject;
+        hero = transform.parent.parent.gameObject;
+        par = transform.parent.gameObject;
         par.transform.localPosition = new Vector3(999, 999, 999);
     }
 
@@ -14,12 +14,12 @@ public class RefreshKiller : MonoBehaviour {
     {
         if (hero.GetComponent<Controll>())
         {
-            float lm = hero.GetComponent<Controll>().iAttackMax;
-            if (lm > 0)
+            float maxTime = hero.GetComponent<Controll>().iAttackMax;
+            if (maxTime > 0)
             {
-                float ps = hero.GetComponent<Controll>().iAttack * (1f / lm);
-                transform.localScale = new Vector3(0.01f + ps, 1, 1);
-                if (ps <= 0)
+                float fill = hero.GetComponent<Controll>().iAttack * (1f / maxTime);
+                transform.localScale = new Vector3(0.01f + fill, 1, 1);
+                if (fill <= 0)
                 {
                     par.transform.localPosition = new Vector3(999, 999, 999);
                     return;

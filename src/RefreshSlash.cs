@@ -6,18 +6,18 @@ public class RefreshSlash : MonoBehaviour
 
     private void Awake()
     {
-        hero = transform.parent.transform.parent.transform.gameObject;
-        par = transform.parent.transform.gameObject;
+        hero = transform.parent.parent.gameObject;
+        par = transform.parent.gameObject;
     }
 
     void Update()
     {
         if (hero.GetComponent<Controll>())
         {
-            float lm = hero.GetComponent<Controll>().attackDelay;
-            float ps = hero.GetComponent<Controll>().ad_temp * (1f / lm);
-            transform.localScale = new Vector3(ps, 1, 1);
-            if (ps >= 1)
+            float maxTime = hero.GetComponent<Controll>().attackDelay;
+            float fill = hero.GetComponent<Controll>().ad_temp * (1f / maxTime);
+            transform.localScale = new Vector3(fill, 1, 1);
+            if (fill >= 1)
             {
                 par.transform.localPosition = new Vector3(999, 999, 999);
                 return;

@@ -14,24 +14,24 @@ public class miniMap : MonoBehaviour
     {
         if (obj.tag == "Player")
         {
-            GameObject miniPoin = Instantiate(imposter, transform.position, itm.transform.rotation);
-            miniPoin.transform.parent = transform;
-            miniPoin.transform.localPosition = Vector3.zero;
-            miniPoin.transform.localEulerAngles = Vector3.zero;
-            miniPoin.transform.localScale = new Vector3(0.063f, 0.063f, 0.063f);
-            miniPoin.GetComponent<miniMapPic>().target = obj;
-            miniPoin.GetComponent<miniMapPic>().activate = true;
-            miniPoin.GetComponent<miniMapPic>().Impostor = true;
+            GameObject icon = Instantiate(imposter, transform.position, itm.transform.rotation);
+            icon.transform.parent = transform;
+            icon.transform.localPosition = Vector3.zero;
+            icon.transform.localEulerAngles = Vector3.zero;
+            icon.transform.localScale = new Vector3(0.063f, 0.063f, 0.063f);
+            icon.GetComponent<miniMapPic>().target = obj;
+            icon.GetComponent<miniMapPic>().activate = true;
+            icon.GetComponent<miniMapPic>().Impostor = true;
         }
         else
         {
-            GameObject miniPoin = Instantiate(itm, transform.position, itm.transform.rotation);
-            miniPoin.transform.parent = transform;
-            miniPoin.transform.localPosition = Vector3.zero;
-            miniPoin.transform.localEulerAngles = Vector3.zero;
-            miniPoin.transform.localScale = new Vector3(0.063f, 0.063f, 0.063f);
-            miniPoin.GetComponent<miniMapPic>().target = obj;
-            miniPoin.GetComponent<miniMapPic>().activate = true;
+            GameObject icon = Instantiate(itm, transform.position, itm.transform.rotation);
+            icon.transform.parent = transform;
+            icon.transform.localPosition = Vector3.zero;
+            icon.transform.localEulerAngles = Vector3.zero;
+            icon.transform.localScale = new Vector3(0.063f, 0.063f, 0.063f);
+            icon.GetComponent<miniMapPic>().target = obj;
+            icon.GetComponent<miniMapPic>().activate = true;
         }
     }
 }

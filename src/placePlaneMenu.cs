@@ -12,21 +12,21 @@ public class placePlaneMenu : MonoBehaviour
     {
         transform.Translate(-Vector3.right * 99999);
 
-        foreach(Transform skin in transform)
+        foreach(Transform child in transform)
         {
-            if(skin.name == "t_num")
+            if(child.name == "t_num")
             {
-                skin.GetComponent<UnityEngine.UI.Text>().text = "" + place;
+                child.GetComponent<UnityEngine.UI.Text>().text = "" + place;
             }
 
-            if (skin.name == "t_playerName")
+            if (child.name == "t_playerName")
             {
-                skin.GetComponent<UnityEngine.UI.Text>().text = nickname;
+                child.GetComponent<UnityEngine.UI.Text>().text = nickname;
             }
 
-            if (skin.name == "t_playerKills")
+            if (child.name == "t_playerKills")
             {
-                skin.GetComponent<UnityEngine.UI.Text>().text = "" + kills;
+                child.GetComponent<UnityEngine.UI.Text>().text = "" + kills;
             }
         }
 

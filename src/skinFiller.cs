@@ -8,18 +8,18 @@ public class skinFiller : MonoBehaviour
 
     public int gridX;
 
-    GameObject GameManager;
+    GameObject gameManager;
 
     int xx = 0;
     int yy = 0;
 
     void Start()
     {
-        GameManager = GameObject.Find("GameManager");
+        gameManager = GameObject.Find("GameManager");
 
         startPos = gridElement.transform.localPosition;
 
-        int count = GameManager.GetComponent<GameManager>().Skins.Length;
+        int count = gameManager.GetComponent<GameManager>().Skins.Length;
 
         Debug.Log(count);
 
@@ -36,16 +36,16 @@ public class skinFiller : MonoBehaviour
 
             grid.transform.parent = transform;
 
-            float pos = gridElement.transform.localScale.x / grid.transform.localScale.x;
+            float scaleRatio = gridElement.transform.localScale.x / grid.transform.localScale.x;
 
-            grid.transform.position = grid.transform.position + new Vector3(xx * 70 * pos, -yy * 70 * pos, 0);
+            grid.transform.position = grid.transform.position + new Vector3(xx * 70 * scaleRatio, -yy * 70 * scaleRatio, 0);
             grid.transform.localScale = gridElement.transform.localScale;
 
-            foreach(Transform skin in grid.transform)
+            foreach(Transform child in grid.transform)
             {
-                if(skin.name == "skin_ico")
+                if(child.name == "skin_ico")
                 {
-                    skin.GetComponent<UnityEngine.UI.Image>().sprite = GameManager.GetComponent<GameManager>().Skins[i].GetComponent<Controll>().Icon;
+                    child.GetComponent<UnityEngine.UI.Image>().sprite = gameManager.GetComponent<GameManager>().Skins[i].GetComponent<Controll>().Icon;
                 }
             }
 

@@ -13,38 +13,38 @@ public class translateLanguages : MonoBehaviour
 
     private void Awake()
     {
-        SystemLanguage l = Application.systemLanguage;
+        SystemLanguage language = Application.systemLanguage;
         string text = "";
 
-        if(l == SystemLanguage.Russian)
+        if(language == SystemLanguage.Russian)
         {
             if (rus != "")
             {
                 text = rus;
             }
         }
-        if (l == SystemLanguage.Arabic)
+        if (language == SystemLanguage.Arabic)
         {
             if (Oman != "")
             {
                 text = Oman;
             }
         }
-        if (l == SystemLanguage.French)
+        if (language == SystemLanguage.French)
         {
             if (France != "")
             {
                 text = France;
             }
         }
-        if (l == SystemLanguage.Vietnamese)
+        if (language == SystemLanguage.Vietnamese)
         {
             if (Vietnam != "")
             {
                 text = Vietnam;
             }
         }
-        if (l == SystemLanguage.Portuguese)
+        if (language == SystemLanguage.Portuguese)
         {
             if (Brazil != "")
             {
