@@ -56,15 +56,15 @@ public class AndroidTool : MonoBehaviour
     public void CallAdEvent(AndroidToolEnum type, AdCallBack callBack)
     {
         actions[(int)type] = callBack;
-        Ad1Func(type);
+        ShowVideoAd(type);
     }
-    void Ad1Func(AndroidToolEnum i = AndroidToolEnum.None)
+    void ShowVideoAd(AndroidToolEnum i = AndroidToolEnum.None)
     {
         int iVal = (int)i;
         Debug.Log($"视频广告{i}");
         jo.Call(gameVideo1, iVal.ToString());
     }
-    public void Ad2Func()
+    public void ShowInterstitialAd()
     {
         Debug.Log($"插屏广告");
         jo.Call(gameVideo2);

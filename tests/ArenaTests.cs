@@ -13,7 +13,7 @@ public class ArenaTests : Game
     }
 
     [Fact]
-    public void Job13_RoundStartsWithThePlayerAndABotAtEachMarker()
+    public void RoundStartsWithThePlayerAndABotAtEachMarker()
     {
         Assert.Same(Manager.Skins[2].GetComponent<Controll>().Icon, Player.Icon);
         Assert.False(Player.Bot);
@@ -25,7 +25,7 @@ public class ArenaTests : Game
     }
 
     [Fact]
-    public void Job14_JoystickMovesAndTurnsAndReleaseSlides()
+    public void JoystickMovesAndTurnsAndReleaseSlides()
     {
         FreezeBots();
         Vector3 start = Player.transform.position;
@@ -73,7 +73,7 @@ public class ArenaTests : Game
     }
 
     [Fact]
-    public void Job15_BotsWanderAndTakeNearItems()
+    public void BotsWanderAndTakeNearItems()
     {
         Controll bot = Bots[0];
         Vector3 start = bot.transform.position;
@@ -127,7 +127,7 @@ public class ArenaTests : Game
     }
 
     [Fact]
-    public void Job16_PickupsMakeAHunterOrGiveSpeedViewShieldAndJetpack()
+    public void PickupsMakeAHunterOrGiveSpeedViewShieldAndJetpack()
     {
         FreezeBots();
         Touch(Item("Knife"), Player);
@@ -168,7 +168,7 @@ public class ArenaTests : Game
     }
 
     [Fact]
-    public void Job17_AHunterKillsAndTheHuntEndsWithANewWeapon()
+    public void AHunterKillsAndTheHuntEndsWithANewWeapon()
     {
         FreezeBots();
         Controll bot = Bots[0];
@@ -218,7 +218,7 @@ public class ArenaTests : Game
     }
 
     [Fact]
-    public void Job18_DeathsArePlacedAndTheLastStandingIsFirst()
+    public void DeathsArePlacedAndTheLastStandingIsFirst()
     {
         FreezeBots();
         Touch(Item("Knife"), Player);
@@ -251,7 +251,7 @@ public class ArenaTests : Game
     }
 
     [Fact]
-    public void Job19_NicknamesBarsMinimapCameraAndPopUps()
+    public void NicknamesBarsMinimapCameraAndPopUps()
     {
         FreezeBots();
         Assert.Equal(PlayerPrefs.GetString("Nickname"), Player.name);

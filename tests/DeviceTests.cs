@@ -26,7 +26,7 @@ public class DeviceTests : Game
     }
 
     [Fact]
-    public void Job08_StorePricesShownAndAPaidPurchaseUnlocks()
+    public void StorePricesShownAndAPaidPurchaseUnlocks()
     {
         Assert.Equal("$1.99", Text("t_priceSkins"));
         Assert.Equal("$2.99", Text("t_priceHats"));
@@ -62,7 +62,7 @@ public class DeviceTests : Game
     }
 
     [Fact]
-    public void Job09_RewardedVideosGiveCoinsAndASpeedBoostForOneRound()
+    public void RewardedVideosGiveCoinsAndASpeedBoostForOneRound()
     {
         Assert.Contains("Hide", UnityHost.androidCalls);
 
@@ -81,10 +81,10 @@ public class DeviceTests : Game
     }
 
     [Fact]
-    public void Job10_AndroidCallsReachTheActivity()
+    public void AndroidCallsReachTheActivity()
     {
         Run("tap yszc moreGame", "tap yszc yinsi", "tap MenuManager RefreshGold");
-        AndroidTool.single.Ad2Func();
+        AndroidTool.single.ShowInterstitialAd();
         AndroidTool.single.KeFu();
         AndroidTool.single.MoreGame();
         AndroidTool.single.QuitGame();
@@ -106,7 +106,7 @@ public class DeviceTests : Game
     }
 
     [Fact]
-    public void Job11_TextFollowsTheDeviceLanguage()
+    public void TextFollowsTheDeviceLanguage()
     {
         Assert.Equal("开始", Text("t_play"));
         Application.systemLanguage = SystemLanguage.Russian;
@@ -128,7 +128,7 @@ public class DeviceTests : Game
     }
 
     [Fact]
-    public async Task Job12_InternetCheckAgainstThisMachine()
+    public async Task InternetCheckAgainstThisMachine()
     {
         using (var server = new HttpListener())
         {

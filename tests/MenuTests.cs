@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests : Game
 {
     [Fact]
-    public void Job01_FirstStartSetsDefaultsAndShowsGoldAndStage()
+    public void FirstStartSetsDefaultsAndShowsGoldAndStage()
     {
         Assert.Equal(300, PlayerPrefs.GetInt("Gold"));
         Assert.Equal("我", PlayerPrefs.GetString("Nickname"));
@@ -24,7 +24,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void Job02_NicknameIsSavedAndABlankOneRestoresTheOld()
+    public void NicknameIsSavedAndABlankOneRestoresTheOld()
     {
         Run("type InputField Bob", "tap MenuManager ChangedNickname");
         Assert.Equal("Bob", PlayerPrefs.GetString("Nickname"));
@@ -35,7 +35,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void Job03_StagesBrowseAndUnlockEveryTenLevels()
+    public void StagesBrowseAndUnlockEveryTenLevels()
     {
         Run("tap MenuManager ChangeLevel 1");
         Assert.Equal("LOCKED", Text("t_stage"));
@@ -58,7 +58,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void Job04_FirstPlayLoadsTheTutorialThenStagesInTurn()
+    public void FirstPlayLoadsTheTutorialThenStagesInTurn()
     {
         Run("tap MenuManager ButtonPlay");
         Assert.Equal("tutorial", Application.loadedLevelName);
@@ -74,7 +74,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void Job05_SkinsFillTheGridAndOneIsUnlockedFor600Gold()
+    public void SkinsFillTheGridAndOneIsUnlockedFor600Gold()
     {
         Assert.Equal(new[] { "0", "1", "2", "3" }, Children(GameObject.Find("skinScreen").transform));
         Assert.False(Scenes.Find("skinScreen/0/lock").activeSelf);
@@ -109,7 +109,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void Job06_AHatIsUnlockedFor1200AndWornByPreviewAndPlayer()
+    public void AHatIsUnlockedFor1200AndWornByPreviewAndPlayer()
     {
         PlayerPrefs.SetInt("Gold", 1299);
         Run("tap MenuManager ButtonUnlockHat");
@@ -137,7 +137,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void Job07_SkinHatAndMainScreens()
+    public void SkinHatAndMainScreens()
     {
         Run("tap MenuManager ButtonSkin");
         Assert.Equal(0, GameObject.Find("skinScreen").transform.localPosition.x);
